@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class InstructionsButton : MonoBehaviour
+{
+    /// <summary>
+    /// Button hook that shows the instructions screen.
+    /// </summary>
+    public void ShowInstructions(){
+        UIManager.instance.ShowInstructions();
+    }
+}
