@@ -3,9 +3,10 @@ using UnityEngine;
 public class ResumeButton : MonoBehaviour
 {
     /// <summary>
-    /// Hides the pause menu but leaves Time.timeScale as it was.
+    /// Resumes as Escape does: time runs again and the pause menu gives way to the HUD.
     /// </summary>
     public void Resume(){
+        Time.timeScale = 1;
         UIManager.instance.Unpause();
     }
 }
