@@ -5,15 +5,14 @@ using System.IO;
 
 namespace UnityEngine
 {
-    // An orthographic camera looking along z, its view orthographicSize units high on a 800 x 600 screen.
+    // An orthographic camera looking along z, its view 10 units high on a 800 x 600 screen.
     public class Camera : Component
     {
-        const float width = 800, height = 600;
-        public float orthographicSize = 5;
+        const float width = 800, height = 600, orthographicSize = 5;
 
         public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
 
-        float PixelsPerUnit => height / (2 * orthographicSize);
+        const float PixelsPerUnit = height / (2 * orthographicSize);
 
         public Vector3 WorldToScreenPoint(Vector3 p){
             Vector3 c = transform.position;

@@ -43,9 +43,9 @@ namespace UnityEngine
         }
 
         public static void MouseUp(){
-            GameObject target = held;
+            if (held != null)
+                Send(held, "OnMouseUp");
             held = null;
-            Send(target, "OnMouseUp");
         }
 
         public static void Frame(){
@@ -75,12 +75,12 @@ namespace UnityEngine
         }
 
         static void Physics(){
-            List<GameObject> moving = objects.Where(o => o.activeInHierarchy).ToList();
-            foreach (Rigidbody2D body in moving.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null)){
+            List<GameObject> active = objects.Where(o => o.activeInHierarchy).ToList();
+            foreach (Rigidbody2D body in active.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null)){
                 body.velocity += new Vector2(0, -9.81f * body.gravityScale * Time.deltaTime);
                 body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
             }
-            List<Collider2D> colliders = moving.Select(o => o.GetComponent<Collider2D>()).Where(c => c != null).ToList();
+            List<Collider2D> colliders = active.Select(o => o.GetComponent<Collider2D>()).Where(c => c != null).ToList();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++){
                     Collider2D a = colliders[i], b = colliders[j];
@@ -95,7 +95,7 @@ namespace UnityEngine
         }
 
         internal static void Send(GameObject target, string message, params object[] args){
-            foreach (MonoBehaviour b in target?.components.OfType<MonoBehaviour>().ToList() ?? new List<MonoBehaviour>())
+            foreach (MonoBehaviour b in target.components.OfType<MonoBehaviour>().ToList())
                 b.Send(message, args);
         }
 
