@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public static class GameScene
 {
     public static void Build(){
-        GameObject camera = Make("Main Camera", null, "MainCamera", 0, 0);
+        GameObject camera = Make("Main Camera", null, "MainCamera");
         camera.transform.position = new Vector3(0, 0, -10);
         camera.AddComponent<Camera>();
         Animator cameraAnimator = camera.AddComponent<Animator>();
@@ -72,7 +72,7 @@ public static class GameScene
 
         GameObject deadly = Particle<DeadlyParticleScript>("Red Particle", "Deadly Particle");
         GameObject energy = Particle<EnergyParticleScript>("Green Particle", "Untagged");
-        GameObject laser = Make("Laser", null, "Laser Beam Particle", 0, 0);
+        GameObject laser = Make("Laser", null, "Laser Beam Particle");
         laser.AddComponent<LaserBeamParticle>().maxSpeed = 10;
         Collide(laser, 0.2f);
         gameManager.projectile = Engine.Prefab(laser);
