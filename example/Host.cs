@@ -31,10 +31,11 @@ public static class Host
         string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string verb = words.FirstOrDefault();
         if (verb == "click"){
-            GameObject button = Find(string.Join(" ", words.Skip(1)));
+            string name = string.Join(" ", words.Skip(1));
+            GameObject button = Find(name);
             MonoBehaviour script = button?.GetComponent<MonoBehaviour>();
             if (script == null || !button.activeInHierarchy)
-                return "no button shown as " + string.Join(" ", words.Skip(1));
+                return "no button shown as " + name;
             script.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)[0].Invoke(script, null);
             Engine.Frame();
         } else if (verb == "key" && words.Length == 2 && keys.TryGetValue(words[1], out KeyCode key)){
@@ -42,9 +43,10 @@ public static class Host
             Engine.Frame();
         } else if (verb == "drag" && words.Length > 3 && float.TryParse(words[^2], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
                 && float.TryParse(words[^1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y)){
-            GameObject satellite = Find(string.Join(" ", words[1..^2]));
+            string name = string.Join(" ", words[1..^2]);
+            GameObject satellite = Find(name);
             if (satellite?.GetComponent<SatelliteScript>() == null || !satellite.activeInHierarchy)
-                return "no satellite shown as " + string.Join(" ", words[1..^2]);
+                return "no satellite shown as " + name;
             Drag(satellite, x, y);
         } else if (verb == "wait" && words.Length == 2 && int.TryParse(words[1], out int frames)){
             for (int i = 0; i < frames; i++)

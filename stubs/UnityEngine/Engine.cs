@@ -108,11 +108,17 @@ namespace UnityEngine
         internal static void Wake(GameObject target){
             if (loading || !objects.Contains(target))
                 return;
-            foreach (GameObject o in Tree(target).Where(o => o.activeInHierarchy).ToList())
-                foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>().Where(b => !b.awoken).ToList()){
-                    b.awoken = true;
-                    b.Send("Awake");
-                }
+            foreach (GameObject o in Tree(target).ToList())
+                Awaken(o);
+        }
+
+        static void Awaken(GameObject target){
+            if (!target.activeInHierarchy)
+                return;
+            foreach (MonoBehaviour b in target.components.OfType<MonoBehaviour>().Where(b => !b.awoken).ToList()){
+                b.awoken = true;
+                b.Send("Awake");
+            }
         }
 
         // Destroys at once every object not kept by DontDestroyOnLoad, builds the scene and wakes it.
@@ -130,7 +136,7 @@ namespace UnityEngine
             scenes[scene]();
             loading = false;
             foreach (GameObject o in objects.ToList())
-                Wake(o);
+                Awaken(o);
         }
 
         static IEnumerable<GameObject> Tree(GameObject root) =>
