@@ -93,11 +93,10 @@ public class AudioManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears currentMusic even when a different source is stopped, so CurrentStop afterwards
-    /// passes null to Stop.
+    /// Leaves currentMusic on the last source started, so CurrentStop after another Stop still has a
+    /// track to stop.
     /// </summary>
     public void Stop(AudioSource audio){
         audio.Stop();
-        currentMusic = null;
     }
 }

@@ -122,6 +122,9 @@ public class GameManagerScript : MonoBehaviour
     /// Level two also uses LevelOneScene; a win is decided by the enemy type of the level's alien.
     /// </summary>
     public void EndLevel(){
+        if (!playing){
+            return;
+        }
         currentLevel.GetComponent<LevelOneScene>().End();
         if (currentLevel.GetComponent<LevelOneScene>().alienObject.GetComponent<EnemyScript>().enemyType == Enemy.BigBoss){
             UIManager.instance.OnGameWon();
@@ -130,9 +133,13 @@ public class GameManagerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Shakes the camera and sends in the big boss once the first ship is gone.
+    /// Shakes the camera and sends in the big boss once the first ship is gone, unless the game is
+    /// already lost.
     /// </summary>
     public void ShipDying(){
+        if (!playing){
+            return;
+        }
         cameraAnimator.SetTrigger("Shake");
         bigBoss.GetComponent<Animator>().SetTrigger("BossIncoming");
     }

@@ -40,9 +40,7 @@ public class SatelliteScript : MonoBehaviour
     void Update()
     {
         if (desiredPosition.z != 1){
-            // This compares a squared distance with a linear step; the catch-up ends early, then
-            // snaps into place.
-            if ((desiredPosition - transform.position).sqrMagnitude > Time.deltaTime * maxSpeed){
+            if ((desiredPosition - transform.position).magnitude > Time.deltaTime * maxSpeed){
                 transform.position = Vector2.MoveTowards(transform.position, desiredPosition, Time.deltaTime * maxSpeed);
             } else {
                 transform.position = desiredPosition;
@@ -77,11 +75,12 @@ public class SatelliteScript : MonoBehaviour
             curPosition.y = maxY;
         }
         // A large jump is rate-limited, and Update finishes it once the mouse stops.
-        if ((curPosition - transform.position).sqrMagnitude > Time.deltaTime * maxSpeed){
+        if ((curPosition - transform.position).magnitude > Time.deltaTime * maxSpeed){
             desiredPosition = curPosition;
             transform.position = Vector2.MoveTowards(transform.position, desiredPosition, Time.deltaTime * maxSpeed);
         } else {
             transform.position = curPosition;
+            desiredPosition = Vector3.forward;
         }
     }
 

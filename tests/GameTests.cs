@@ -12,6 +12,7 @@ using Xunit;
 public class GameTests
 {
     const string Menu = "shown: Title Background, Title, Play, Instructions, Quit\nmusic: Menu\n";
+    const string Death = "shown: End Screen (DeathScreen2), Restart\nmusic: Death\n";
     const string Hud = "Boss Bar 1.00, Earth Bar 1.00, Empty Energy Bar, Energy Bar 0.00";
 
     public GameTests(){
@@ -112,6 +113,15 @@ public class GameTests
         Engine.MouseUp();
         Assert.False(satellite.transform.GetChild(0).gameObject.activeSelf || script.rightLine.activeSelf);
         Assert.Contains("Left Satellite (-1.00, -3.00)", Host.Run("drag Left Satellite 10 -10"));
+        // A fast drag that the cursor takes back to the satellite leaves no target to pull it on.
+        Input.mousePosition = Camera.main.WorldToScreenPoint(satellite.transform.position);
+        Engine.MouseDown(satellite);
+        Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(-4, -3, 0));
+        Host.Run("wait 1");
+        Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(-1.15f, -3, 0));
+        Host.Run("wait 1");
+        Engine.MouseUp();
+        Assert.Contains("Left Satellite (-1.15, -3.00)", Host.Run("wait 60"));
     }
 
     [Fact]
@@ -141,12 +151,16 @@ public class GameTests
     [Fact]
     public void LastLifeEndsTheGameWithTheDeathScreen(){
         Play();
+        Charge();
+        Host.Run("key rightclick");
         Drop(Level(1).energyParticle, 0, 0, 1);
         Drop(Level(1).deadlyParticle, 0, -4, 12);
         Level(1).deadlyParticleProbability = 1;
-        Assert.StartsWith("shown: End Screen (DeathScreen2), Restart\nmusic: Death\n", Host.Run("wait 1"));
+        Assert.StartsWith(Death, Host.Run("wait 1"));
         Host.Run("wait 1");
         Assert.Equal(0, Level(1).particleRoot.transform.childCount);
+        // The lasers fired before the end still bring the ship down, but not the big boss in.
+        Assert.StartsWith(Death, Host.Run("wait 120"));
     }
 
     [Fact]
@@ -259,9 +273,11 @@ public class GameTests
     }
 
     [Fact]
-    public void GameOverInLevelTwoStopsTheBossTwoTrack(){
+    public void GameOverInLevelTwoStopsTheBossTwoTrackAndALaserStillFlyingWinsNothing(){
         ReachLevelTwo();
+        Charge();
+        Host.Run("key rightclick");
         LoseAllLives();
-        Assert.Contains("music: Death\n", Host.Shown());
+        Assert.StartsWith(Death, Host.Run("wait 40"));
     }
 }
