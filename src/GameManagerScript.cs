@@ -108,7 +108,7 @@ public class GameManagerScript : MonoBehaviour
         currentLevel.GetComponent<LevelOneScene>().Play();
         satellites = GameObject.FindGameObjectsWithTag("Satellite");
         for (int i = 0; i < satellites.Length; i++){
-            satellites[i].gameObject.transform.parent.GetComponent<SatelliteScript>().hideLine = false;
+            satellites[i].transform.parent.GetComponent<SatelliteScript>().hideLine = false;
         }
     }
 
