@@ -14,10 +14,10 @@ public class LaserBeamParticle : MonoBehaviour
         targetPosition= targetPoint.transform.position;
         // This gives -1 or +1 from the x sign; equal x values divide 0 by 0 and yield NaN.
         float direction = - (targetPosition.x - transform.position.x) / Mathf.Abs(targetPosition.x - transform.position.x);
-        float hip = (targetPosition - transform.position).magnitude;
+        float distance = (targetPosition - transform.position).magnitude;
         // The angle from vertical is acos(|dy| / distance); a target at dx 3, dy 4 gives
         // acos(0.8), about 37 degrees.
-        float rotation = Mathf.Acos(new Vector2(0, targetPosition.y - transform.position.y).magnitude / hip) * Mathf.Rad2Deg * direction;
+        float rotation = Mathf.Acos(new Vector2(0, targetPosition.y - transform.position.y).magnitude / distance) * Mathf.Rad2Deg * direction;
         transform.Rotate(0, 0, rotation, Space.Self);
     }
 
