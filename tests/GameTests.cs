@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, then the rules they rest on, each on a fresh start of the
+/// One test for each thing the game does, then the rules they rest on, each on a fresh start of the
 /// example's scene.
 /// </summary>
 public class GameTests
