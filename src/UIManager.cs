@@ -29,7 +29,7 @@ public class UIManager : MonoBehaviour
         instructionsImage = Resources.Load<Sprite>("InstructionsScreen");
         pauseImage = Resources.Load<Sprite>("GamePause");
         // The credits use the same sprite as the instructions.
-        creditsImage = instructionsImage = Resources.Load<Sprite>("InstructionsScreen");
+        creditsImage = instructionsImage;
         healthBarBoss.SetActive(false);
         healthBarEarth.SetActive(false);
         energyBar.SetActive(false);
