@@ -261,7 +261,7 @@ public class GameTests
         Assert.True(quit);
     }
 
-    // The rules the jobs rest on.
+    // The rules those tests rest on.
 
     [Fact]
     public void EscapeDoesNothingOnTheMenuOrOnceTheGameIsOver(){
